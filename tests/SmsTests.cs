@@ -44,13 +44,13 @@ namespace ExportStudio.Tests
         [Fact]
         public void capsEachFolderByItsOwnSize()
         {
-            message("Inbox/a.txt", "2010-02-01 10:00:00", "first");
-            message("Inbox/b.txt", "2010-02-02 10:00:00", "second");
-            message("Inbox/c.txt", "2010-02-03 10:00:00", "third");
-            message("Sent Items/a.txt", "2010-02-04 10:00:00", "sent");
+            message("Inbox/a.txt", "2010-02-01 10:00:00", "received");
+            message("Sent Items/a.txt", "2010-02-02 10:00:00", "first");
+            message("Sent Items/b.txt", "2010-02-03 10:00:00", "second");
+            message("Sent Items/c.txt", "2010-02-04 10:00:00", "third");
             run("-type", "sms", "-count", "2");
             String[] bodies = exported("SMS", ".txt").Where(l => l.StartsWith("Body: ")).ToArray();
-            Assert.Equal(new[] { "Body: third", "Body: second", "Body: sent" }, bodies);
+            Assert.Equal(new[] { "Body: received", "Body: third", "Body: second" }, bodies);
         }
     }
 }
