@@ -53,9 +53,9 @@ namespace Export_Studio
 
 
 
-            // Month, day and year are joined with no separators or padding. For example, 5 March
-            // 2010 with ".csv" gives "Contact-Export-352010.csv".
-            String exportFile = this.outputFolder + "Contact-Export-" + DateTime.Now.Month + DateTime.Now.Day + DateTime.Now.Year + this.fileExtension;
+            // Month and day are padded to two digits, then the year. For example, 5 March 2010
+            // with ".csv" gives "Contact-Export-03052010.csv".
+            String exportFile = this.outputFolder + "Contact-Export-" + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") + DateTime.Now.Year + this.fileExtension;
             
             // A count of 0, or one above the number of contacts, exports every contact.
             if (quantity == 0 || quantity > co.Count)
@@ -110,11 +110,19 @@ namespace Export_Studio
             else if(this.fileExtension.ToLower().Equals(".vcf"))
             {
                 #region VCARD Export Implementation.
-                // Each contact gets its own file named "LastName_FirstName.vcf"; contacts with the
-                // same names write to the same path.
+                // Each contact gets its own file named "LastName_FirstName.vcf". Characters that a
+                // file name cannot hold become "_", and a name already written in this export gets
+                // the contact's number, as in "LastName_FirstName_3.vcf".
+                System.Collections.Generic.List<String> vcfNames = new System.Collections.Generic.List<String>();
                 for (int x = 0; x < quantity; x++)
                 { 
-                    TextWriter vcf = new StreamWriter(this.outputFolder + co[x].LastName + "_" + co[x].FirstName + ".vcf");
+                    String vcfName = String.Join("_", (co[x].LastName + "_" + co[x].FirstName).Split(Path.GetInvalidFileNameChars()));
+                    if (vcfNames.Contains(vcfName.ToLower()))
+                    {
+                        vcfName += "_" + x;
+                    }
+                    vcfNames.Add(vcfName.ToLower());
+                    TextWriter vcf = new StreamWriter(this.outputFolder + vcfName + ".vcf");
 
                     vcf.WriteLine("BEGIN:VCARD");
                     vcf.WriteLine("VERSION:2.1");
@@ -237,36 +245,41 @@ namespace Export_Studio
 
                     
 
-                    // Each address line is built from several Write calls; the line is ended only
-                    // when the country part is present.
-                    if (!(co[x].HomeAddressStreet.Length == 0))
+                    // Each address line is built from several Write calls. When any part of an
+                    // address is given, every ADR part keeps its field, empty or not, and the ADR and
+                    // LABEL lines are always ended.
+                    bool homeAddress = !((co[x].HomeAddressStreet + co[x].HomeAddressCity + co[x].HomeAddressState + co[x].HomeAddressPostalCode + co[x].HomeAddressCountry).Length == 0);
+                    bool businessAddress = !((co[x].BusinessAddressStreet + co[x].BusinessAddressCity + co[x].BusinessAddressState + co[x].BusinessAddressPostalCode + co[x].BusinessAddressCountry).Length == 0);
+                    bool otherAddress = !((co[x].OtherAddressStreet + co[x].OtherAddressCity + co[x].OtherAddressState + co[x].OtherAddressPostalCode + co[x].OtherAddressCountry).Length == 0);
+
+                    if (homeAddress)
                     {
                         vcf.Write("ADR;HOME:;;" + co[x].HomeAddressStreet);
                     }
 
-                    if (!(co[x].HomeAddressCity.Length == 0))
+                    if (homeAddress)
                     {
                         vcf.Write(";" + co[x].HomeAddressCity);
                     }
 
-                    if (!(co[x].HomeAddressState.Length == 0))
+                    if (homeAddress)
                     {
                         vcf.Write(";" + co[x].HomeAddressState);
                     }
 
-                    if (!(co[x].HomeAddressPostalCode.Length == 0))
+                    if (homeAddress)
                     {
                         vcf.Write(";" + co[x].HomeAddressPostalCode);
                     }
 
-                    if (!(co[x].HomeAddressCountry.Length == 0))
+                    if (homeAddress)
                     {
                         vcf.WriteLine(";" + co[x].HomeAddressCountry);
                     }
 
                     // This label repeats the same address, with "=0D=0A=" marking quoted-printable
                     // line breaks inside the value.
-                    if (!(co[x].HomeAddressStreet.Length == 0))
+                    if (homeAddress)
                     {
                         vcf.WriteLine("LABEL;HOME;ENCODING=QUOTED-PRINTABLE:;;" + co[x].HomeAddressStreet + "=0D=0A=");
                     }
@@ -281,42 +294,42 @@ namespace Export_Studio
                         vcf.Write("," + co[x].HomeAddressState);
                     }
 
-                    if (!(co[x].HomeAddressPostalCode.Length == 0))
+                    if (homeAddress)
                     {
                         vcf.WriteLine(co[x].HomeAddressPostalCode + "=0D=0A=");
                     }
 
-                    if (!(co[x].HomeAddressCountry.Length == 0))
+                    if (homeAddress)
                     {
                         vcf.WriteLine(co[x].HomeAddressCountry);
                     }
 
-                    if (!(co[x].BusinessAddressStreet.Length == 0))
+                    if (businessAddress)
                     {
-                        vcf.Write("ADR;WORK:;" + co[x].BusinessAddressStreet);
+                        vcf.Write("ADR;WORK:;;" + co[x].BusinessAddressStreet);
                     }
 
-                    if (!(co[x].BusinessAddressCity.Length == 0))
+                    if (businessAddress)
                     {
                         vcf.Write(";" + co[x].BusinessAddressCity);
                     }
 
-                    if (!(co[x].BusinessAddressState.Length == 0))
+                    if (businessAddress)
                     {
                         vcf.Write(";" + co[x].BusinessAddressState);
                     }
 
-                    if (!(co[x].BusinessAddressPostalCode.Length == 0))
+                    if (businessAddress)
                     {
                         vcf.Write(";" + co[x].BusinessAddressPostalCode);
                     }
 
-                    if (!(co[x].BusinessAddressCountry.Length == 0))
+                    if (businessAddress)
                     {
                         vcf.WriteLine(";" + co[x].BusinessAddressCountry);
                     }
 
-                    if (!(co[x].BusinessAddressStreet.Length == 0))
+                    if (businessAddress)
                     {
                         vcf.WriteLine("LABEL;WORK;ENCODING=QUOTED-PRINTABLE:;" + co[x].BusinessAddressStreet + "=0D=0A=");
                     }
@@ -331,42 +344,42 @@ namespace Export_Studio
                         vcf.Write("," + co[x].BusinessAddressState);
                     }
 
-                    if (!(co[x].BusinessAddressPostalCode.Length == 0))
+                    if (businessAddress)
                     {
                         vcf.WriteLine(co[x].BusinessAddressPostalCode + "=0D=0A=");
                     }
 
-                    if (!(co[x].BusinessAddressCountry.Length == 0))
+                    if (businessAddress)
                     {
                         vcf.WriteLine(co[x].BusinessAddressCountry);
                     }
 
-                    if (!(co[x].OtherAddressStreet.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.Write("ADR;POSTAL:;;" + co[x].OtherAddressStreet);
                     }
 
-                    if (!(co[x].OtherAddressCity.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.Write(";" + co[x].OtherAddressCity);
                     }
 
-                    if (!(co[x].OtherAddressState.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.Write(";" + co[x].OtherAddressState);
                     }
 
-                    if (!(co[x].OtherAddressPostalCode.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.Write(";" + co[x].OtherAddressPostalCode);
                     }
 
-                    if (!(co[x].OtherAddressCountry.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.WriteLine(";" + co[x].OtherAddressCountry);
                     }
 
-                    if (!(co[x].OtherAddressStreet.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.WriteLine("LABEL;POSTAL;ENCODING=QUOTED-PRINTABLE:;" + co[x].OtherAddressStreet + "=0D=0A=");
                     }
@@ -381,21 +394,21 @@ namespace Export_Studio
                         vcf.Write("," + co[x].OtherAddressState);
                     }
 
-                    if (!(co[x].OtherAddressPostalCode.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.WriteLine(co[x].OtherAddressPostalCode + "=0D=0A=");
                     }
 
-                    if (!(co[x].OtherAddressCountry.Length == 0))
+                    if (otherAddress)
                     {
                         vcf.WriteLine(co[x].OtherAddressCountry);
                     }
 
                     // A birthday of 1 January 1601 is taken to mean that no birthday is set. The
-                    // date is written without zero padding, for example "2010-3-5".
+                    // date is written with zero padding, for example "2010-03-05".
                     if (!co[x].Birthday.Equals(new DateTime(1601, 1, 1, 0, 0, 0)))
                     {
-                        vcf.WriteLine("BDAY:" + co[x].Birthday.Year + "-" + co[x].Birthday.Month + "-" + co[x].Birthday.Day);
+                        vcf.WriteLine("BDAY:" + co[x].Birthday.Year + "-" + co[x].Birthday.Month.ToString("00") + "-" + co[x].Birthday.Day.ToString("00"));
                     }
 
                     if (!(co[x].Spouse.Length == 0))
@@ -413,9 +426,9 @@ namespace Export_Studio
                         vcf.WriteLine("X-MICROSOFT-ASSISTANT:" + co[x].AssistantName);
                     }
 
-                    // The timestamp parts are not padded. For example, 5 March 2010 at 14:07:09
-                    // gives "REV:201035T1479Z".
-                    vcf.WriteLine("REV:" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + "T" + DateTime.Now.Hour + DateTime.Now.Minute + DateTime.Now.Second + "Z");
+                    // The timestamp is in UTC with padded parts. For example, 5 March 2010 at 14:07:09
+                    // UTC gives "REV:20100305T140709Z".
+                    vcf.WriteLine("REV:" + DateTime.UtcNow.ToString("yyyyMMdd'T'HHmmss'Z'", System.Globalization.CultureInfo.InvariantCulture));
                     vcf.WriteLine("END:VCARD");
                     vcf.Close();
                 }
@@ -432,8 +445,8 @@ namespace Export_Studio
             stores = mapi.MessageStores;
 
             // The name is built like the contacts file name. For example, 5 March 2010 gives
-            // "SMS-Export-352010.txt".
-            String exportSMSFile = outputFolder + "SMS-Export-" + DateTime.Now.Month + DateTime.Now.Day + DateTime.Now.Year + fileExtension;
+            // "SMS-Export-03052010.txt".
+            String exportSMSFile = outputFolder + "SMS-Export-" + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00") + DateTime.Now.Year + fileExtension;
 
 
 
@@ -473,6 +486,13 @@ namespace Export_Studio
                 {
                     outboxFolder = folder1;
                 }
+            }
+
+            // Without both folders there is nothing to export, and the user is told so.
+            if (inboxFolder == null || outboxFolder == null)
+            {
+                MessageBox.Show("No Inbox or Sent Items folder was found.");
+                return;
             }
 
             // Newest messages come first, so GetNextMessages with a count returns the most recent

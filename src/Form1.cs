@@ -34,7 +34,10 @@ namespace Export_Studio
 
         private void menuItem1_Click(object sender, EventArgs e)
         {
-            new About().ShowDialog();
+            using (About about = new About())
+            {
+                about.ShowDialog();
+            }
             // This keeps the main form's dialog result unset after the About dialog closes.
             this.DialogResult = DialogResult.None;
         }
@@ -207,9 +210,15 @@ namespace Export_Studio
 
         private void ExportButton_Click(object sender, EventArgs e)
         {
-            // Both combo boxes need a selection and the quantity must parse as an integer. A
-            // quantity of 0 exports every item.
-            new Export(TypoComboBox.SelectedItem.ToString(), textBox1.Text, OutputComboBox.SelectedItem.ToString(), int.Parse(txtQuant.Text));
+            // Both combo boxes need a selection and the quantity must parse as an integer, or the
+            // user is told so. A quantity of 0 exports every item.
+            int quant;
+            if (TypoComboBox.SelectedItem == null || OutputComboBox.SelectedItem == null || !int.TryParse(txtQuant.Text, out quant))
+            {
+                MessageBox.Show("Choose a type and an output type, and enter a number as the quantity.");
+                return;
+            }
+            new Export(TypoComboBox.SelectedItem.ToString(), textBox1.Text, OutputComboBox.SelectedItem.ToString(), quant);
         }
 
     }

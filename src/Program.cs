@@ -5,7 +5,7 @@ namespace Export_Studio
 {
     static class Program
     {
-        [MTAThread]
+        [STAThread]
         public static void Main(String[] args)
         {
             // With no arguments the form is shown; with any arguments the export runs without a
@@ -22,8 +22,8 @@ namespace Export_Studio
                 int quantity = 0;
 
                 // Options are read as "-name value" pairs; unknown tokens, including the values
-                // themselves, fall through the switch and are ignored.
-                for (int t = 0; t < args.Length; t++)
+                // themselves and a last option with no value, are ignored.
+                for (int t = 0; t + 1 < args.Length; t++)
                 {
                     switch (args[t])
                     {

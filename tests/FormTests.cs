@@ -22,7 +22,7 @@ namespace ExportStudio.Tests
 
         // A message loop runs on a thread of its own: Application.Exit, which every export calls,
         // leaves its thread's queue quitting.
-        private static void onOwnThread(ThreadStart test)
+        internal static void onOwnThread(ThreadStart test)
         {
             Exception failure = null;
             Thread thread = new Thread(() =>
@@ -43,6 +43,34 @@ namespace ExportStudio.Tests
             {
                 ExceptionDispatchInfo.Capture(failure).Throw();
             }
+        }
+
+        // Runs an action on a thread of its own and closes the message box that it shows, if any.
+        internal static bool showsMessage(ThreadStart action)
+        {
+            bool shown = false;
+            onOwnThread(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                timer.Interval = 100;
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    Form box = Application.OpenForms.Cast<Form>().Last();
+                    shown = true;
+                    box.Close();
+                };
+                timer.Start();
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    timer.Dispose();
+                }
+            });
+            return shown;
         }
 
         [Fact]

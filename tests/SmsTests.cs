@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -51,6 +52,14 @@ namespace ExportStudio.Tests
             run("-type", "sms", "-count", "2");
             String[] bodies = exported("SMS", ".txt").Where(l => l.StartsWith("Body: ")).ToArray();
             Assert.Equal(new[] { "Body: received", "Body: third", "Body: second" }, bodies);
+        }
+
+        [Fact]
+        public void aStoreWithoutSentItemsIsReported()
+        {
+            message("Inbox/a.txt", "2010-02-01 10:00:00", "received");
+            Assert.True(FormTests.showsMessage(() => run("-type", "sms")));
+            Assert.Empty(Directory.GetFiles(Output));
         }
     }
 }

@@ -40,7 +40,7 @@ namespace ExportStudio.Tests
         protected String[] exported(String prefix, String extension)
         {
             DateTime now = DateTime.Now;
-            return File.ReadAllLines(Output + prefix + "-Export-" + now.Month + now.Day + now.Year + extension);
+            return File.ReadAllLines(Output + prefix + "-Export-" + now.ToString("MMdd") + now.Year + extension);
         }
 
         public void Dispose()
