@@ -113,15 +113,15 @@ namespace Export_Studio
                 // Each contact gets its own file named "LastName_FirstName.vcf". Characters that a
                 // file name cannot hold become "_", and a name already written in this export gets
                 // the contact's number, as in "LastName_FirstName_3.vcf".
-                System.Collections.Generic.List<String> vcfNames = new System.Collections.Generic.List<String>();
+                System.Collections.Generic.HashSet<String> vcfNames = new System.Collections.Generic.HashSet<String>(StringComparer.OrdinalIgnoreCase);
                 for (int x = 0; x < quantity; x++)
                 { 
                     String vcfName = String.Join("_", (co[x].LastName + "_" + co[x].FirstName).Split(Path.GetInvalidFileNameChars()));
-                    if (vcfNames.Contains(vcfName.ToLower()))
+                    if (vcfNames.Contains(vcfName))
                     {
                         vcfName += "_" + x;
                     }
-                    vcfNames.Add(vcfName.ToLower());
+                    vcfNames.Add(vcfName);
                     TextWriter vcf = new StreamWriter(this.outputFolder + vcfName + ".vcf");
 
                     vcf.WriteLine("BEGIN:VCARD");
