@@ -12,7 +12,7 @@ namespace Export_Studio
         private System.Windows.Forms.MenuItem ExportButton;
         private System.Windows.Forms.MenuItem AboutMenu;
         private System.Windows.Forms.Label TypeLabel;
-        private System.Windows.Forms.ComboBox TypoComboBox;
+        private System.Windows.Forms.ComboBox TypeComboBox;
         private System.Windows.Forms.Label OutputLabel;
         private System.Windows.Forms.ComboBox OutputComboBox;
         private System.Windows.Forms.Label OutputFileLabel;
@@ -61,7 +61,7 @@ namespace Export_Studio
             this.menuItem1 = new System.Windows.Forms.MenuItem();
             this.menuItem2 = new System.Windows.Forms.MenuItem();
             this.TypeLabel = new System.Windows.Forms.Label();
-            this.TypoComboBox = new System.Windows.Forms.ComboBox();
+            this.TypeComboBox = new System.Windows.Forms.ComboBox();
             this.OutputLabel = new System.Windows.Forms.Label();
             this.OutputComboBox = new System.Windows.Forms.ComboBox();
             this.OutputFileLabel = new System.Windows.Forms.Label();
@@ -103,15 +103,15 @@ namespace Export_Studio
             this.TypeLabel.Size = new System.Drawing.Size(147, 24);
             this.TypeLabel.Text = "Export Object Type";
             // 
-            // TypoComboBox
+            // TypeComboBox
             // 
-            this.TypoComboBox.Items.Add("Contacts");
-            this.TypoComboBox.Items.Add("SMS");
-            this.TypoComboBox.Location = new System.Drawing.Point(10, 36);
-            this.TypoComboBox.Name = "TypoComboBox";
-            this.TypoComboBox.Size = new System.Drawing.Size(147, 27);
-            this.TypoComboBox.TabIndex = 1;
-            this.TypoComboBox.SelectedIndexChanged += new System.EventHandler(this.TypoComboBox_SelectedIndexChanged);
+            this.TypeComboBox.Items.Add("Contacts");
+            this.TypeComboBox.Items.Add("SMS");
+            this.TypeComboBox.Location = new System.Drawing.Point(10, 36);
+            this.TypeComboBox.Name = "TypeComboBox";
+            this.TypeComboBox.Size = new System.Drawing.Size(147, 27);
+            this.TypeComboBox.TabIndex = 1;
+            this.TypeComboBox.SelectedIndexChanged += new System.EventHandler(this.TypeComboBox_SelectedIndexChanged);
             // 
             // OutputLabel
             // 
@@ -172,7 +172,7 @@ namespace Export_Studio
             this.Controls.Add(this.OutputFileLabel);
             this.Controls.Add(this.OutputComboBox);
             this.Controls.Add(this.OutputLabel);
-            this.Controls.Add(this.TypoComboBox);
+            this.Controls.Add(this.TypeComboBox);
             this.Controls.Add(this.TypeLabel);
             this.Controls.Add(this.txtQuant);
             this.Controls.Add(this.label1);
@@ -185,11 +185,11 @@ namespace Export_Studio
 
         #endregion
 
-        private void TypoComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        private void TypeComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             // SMS export only writes text. Removing index 0 drops ".csv", which shifts ".vcf" to
             // index 1, so the second removal takes ".vcf" and leaves only ".txt".
-            if (TypoComboBox.SelectedItem.ToString().Equals("SMS"))
+            if (TypeComboBox.SelectedItem.ToString().Equals("SMS"))
             {
                 OutputComboBox.Items.RemoveAt(0);
                 OutputComboBox.Items.RemoveAt(1);
@@ -213,12 +213,12 @@ namespace Export_Studio
             // Both combo boxes need a selection and the quantity must parse as an integer, or the
             // user is told so. A quantity of 0 exports every item.
             int quant;
-            if (TypoComboBox.SelectedItem == null || OutputComboBox.SelectedItem == null || !int.TryParse(txtQuant.Text, out quant))
+            if (TypeComboBox.SelectedItem == null || OutputComboBox.SelectedItem == null || !int.TryParse(txtQuant.Text, out quant))
             {
                 MessageBox.Show("Choose a type and an output type, and enter a number as the quantity.");
                 return;
             }
-            new Export(TypoComboBox.SelectedItem.ToString(), textBox1.Text, OutputComboBox.SelectedItem.ToString(), quant);
+            new Export(TypeComboBox.SelectedItem.ToString(), textBox1.Text, OutputComboBox.SelectedItem.ToString(), quant);
         }
 
     }

@@ -15,7 +15,7 @@ namespace ExportStudio.Tests
             write("Contacts/1.txt", "FirstName: Ann", "LastName: Lee", "HomeTelephoneNumber: 555-1", "MobileTelephoneNumber: 555-2", "Email1Address: ann@example.org");
             using (Form1 form = new Form1())
             {
-                ((ComboBox)form.Controls["TypoComboBox"]).SelectedItem = "Contacts";
+                ((ComboBox)form.Controls["TypeComboBox"]).SelectedItem = "Contacts";
                 ((ComboBox)form.Controls["OutputComboBox"]).SelectedItem = ".csv";
                 form.Controls["textBox1"].Text = Output;
                 form.Menu.MenuItems[0].PerformClick();
@@ -37,7 +37,7 @@ namespace ExportStudio.Tests
                         form.Controls["txtQuant"].Text = quantity;
                         if (quantity.Length == 0)
                         {
-                            ((ComboBox)form.Controls["TypoComboBox"]).SelectedItem = "Contacts";
+                            ((ComboBox)form.Controls["TypeComboBox"]).SelectedItem = "Contacts";
                             ((ComboBox)form.Controls["OutputComboBox"]).SelectedItem = ".csv";
                         }
                         form.Menu.MenuItems[0].PerformClick();

@@ -79,7 +79,7 @@ namespace ExportStudio.Tests
             using (Form1 form = new Form1())
             {
                 form.Show();
-                Assert.Equal(new[] { "Contacts", "SMS" }, items(form, "TypoComboBox"));
+                Assert.Equal(new[] { "Contacts", "SMS" }, items(form, "TypeComboBox"));
                 Assert.Equal(new[] { ".csv", ".txt", ".vcf" }, items(form, "OutputComboBox"));
                 Assert.Equal("0", form.Controls["txtQuant"].Text);
                 Assert.Equal("\\Export-Studio\\Exports\\", form.Controls["textBox1"].Text);
@@ -93,7 +93,7 @@ namespace ExportStudio.Tests
         {
             using (Form1 form = new Form1())
             {
-                ComboBox type = (ComboBox)form.Controls["TypoComboBox"];
+                ComboBox type = (ComboBox)form.Controls["TypeComboBox"];
                 type.SelectedItem = "SMS";
                 Assert.Equal(new[] { ".txt" }, items(form, "OutputComboBox"));
                 type.SelectedItem = "Contacts";
