@@ -451,7 +451,7 @@ namespace Export_Studio
 
 
             // If no store is named "SMS", store 0 is used; if several match, the last one is used.
-            int storeNum = 0; ;
+            int storeNum = 0;
             for (int x = 0; x < stores.Length; x++)
             {
                 //Finds the message store of the SMS service.

@@ -166,7 +166,7 @@ namespace Export_Studio
             this.AutoScaleDimensions = new System.Drawing.SizeF(131F, 131F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
-            this.BackColor = System.Drawing.Color.FromArgb(255, 255, 255);
+            this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(310, 186);
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.OutputFileLabel);
